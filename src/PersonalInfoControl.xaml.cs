@@ -21,7 +21,7 @@ namespace Solredex.CC.CarteManageUserControl
         }
         private void txt_Real_Name_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-            string pattern = "[^一-龥]&^[\x00-\x80︰-\xffa0]";
+            string pattern = "(?=[^一-龥])[\x00-\x80︰-\xffa0]";
             if (Regex.IsMatch(e.Text, pattern))
                 e.Handled = true;
         }

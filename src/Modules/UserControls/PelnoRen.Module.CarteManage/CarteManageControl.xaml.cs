@@ -726,6 +726,10 @@ namespace Solredex.CC.CarteManageUserControl
             {
             }
             Monitor.Exit(AppStaticData.GroupFriendList);
+            if (m_DataContextModel == null)
+            {
+                OpenPromptWindow("获取名片信息失败！");
+            }
         }
         //头像下载完成
         void AvatorWC_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
