@@ -32,11 +32,10 @@ namespace Solredex.CC.CarteManageUserControl
         WebBrowserOverlayWF m_webBrowser;
         PersonalInfoControl m_piControl;
         CompanyInfoControl m_mcControl;
-        private bool avatar = false;
-        private bool cartear = false;
-        private bool logar = false;
-        private int isin = 0;
-        private RegionDAL reginDal = null;
+        private bool m_avatarDownloading = false;
+        private bool m_cardDownloading = false;
+        private bool m_logoDownloading = false;
+        private RegionDAL m_regionDal = null;
 
         Border m_border;
         public CarteManageControl(object obj)
@@ -44,7 +43,7 @@ namespace Solredex.CC.CarteManageUserControl
             InitializeComponent();
             GetNewUserInfo(obj as AccountInfoModel);
             this.tabControl_CarteManage.SelectionChanged += new SelectionChangedEventHandler(tabControl_CarteManage_SelectionChanged);
-            reginDal = new RegionDAL(Application.Current.Properties["ApplicationExecutionPath"] + "Region.dll");
+            m_regionDal = new RegionDAL(Application.Current.Properties["ApplicationExecutionPath"] + "Region.dll");
             this.Loaded += new RoutedEventHandler(CarteManageControl_Loaded);
         }
 
@@ -171,7 +170,7 @@ namespace Solredex.CC.CarteManageUserControl
         private void LoadCompanyInfoControl()
         {
             m_mcControl = new CompanyInfoControl();
-            m_mcControl.cbox_User_AREA.SelectionChanged +=new SelectionChangedEventHandler(cbox_User_AREA_SelectionChangedm);
+            m_mcControl.cbox_User_AREA.SelectionChanged +=new SelectionChangedEventHandler(cbox_User_AREA_SelectionChangedCompany);
             BindArea(m_mcControl.cbox_User_AREA);
 
             //非自己可以看的参数设置区域---begin
@@ -461,7 +460,7 @@ namespace Solredex.CC.CarteManageUserControl
         /// <summary>
         /// 在公司信息选项卡中触发该事件的方法
         /// </summary>
-        private void cbox_User_AREA_SelectionChangedm(object sender, SelectionChangedEventArgs e)
+        private void cbox_User_AREA_SelectionChangedCompany(object sender, SelectionChangedEventArgs e)
         {
             BindCity(sender as ComboBox, m_mcControl.cbox_User_CITY);
         }
@@ -472,7 +471,7 @@ namespace Solredex.CC.CarteManageUserControl
         /// <param name="comboBox">对应comboBox控件</param>
         private void BindArea(ComboBox comboBox)
         {
-            List<RegionModel> list = reginDal.GetListArray("  LEVEL=0  ");
+            List<RegionModel> list = m_regionDal.GetListArray("  LEVEL=0  ");
             list.Insert(0, new RegionModel { REGION_ID = null, REGION_NAME = "==请选择==" });
             comboBox.SelectedValuePath = "REGION_ID";
             comboBox.DisplayMemberPath = "REGION_NAME";
@@ -491,7 +490,7 @@ namespace Solredex.CC.CarteManageUserControl
                 string areaid = DigitalConvert.ToString(baseComboBox.SelectedValue, "");
                 if (!string.IsNullOrEmpty(areaid))
                 {
-                    List<RegionModel> list = reginDal.GetListArray(" PARENT_ID='" + areaid.Replace("'", "''") + "'  ");
+                    List<RegionModel> list = m_regionDal.GetListArray(" PARENT_ID='" + areaid.Replace("'", "''") + "'  ");
                     list.Insert(0, new RegionModel { REGION_ID = null, REGION_NAME = "==请选择==" });
 
                     bindComboBox.SelectedValuePath = "REGION_ID";
@@ -553,7 +552,7 @@ namespace Solredex.CC.CarteManageUserControl
                 foreach (CarteGroup carteGroup in AppStaticData.GroupFriendList)
                 {
                     ObservableCollection<AccountInfoModel> infos = carteGroup.FriedList;
-                    AccountInfoModel model = infos.FirstOrDefault(c => c.AccountID == accountID); ;
+                    AccountInfoModel model = infos.FirstOrDefault(c => c.AccountID == accountID);
                     if (model != null)
                     {
                         model.ActiveState = accountInfoModel.ActiveState;
@@ -635,7 +634,7 @@ namespace Solredex.CC.CarteManageUserControl
                     }
                     m_DataContextModel = accountInfoModel;
                     //头像下载
-                    if (avatar == false)
+                    if (m_avatarDownloading == false)
                     {
                         if (newaccountInfoModel.AvatorPath != "" && newaccountInfoModel.AvatorPath != null)
                         {
@@ -654,7 +653,7 @@ namespace Solredex.CC.CarteManageUserControl
                                     WebClient AvatorWC = new WebClient();
                                     AvatorWC.DownloadFileCompleted += new AsyncCompletedEventHandler(AvatorWC_DownloadFileCompleted);
                                     AvatorWC.DownloadFileAsync(pDownUriBuilder.Uri, tempPath, new AccountInfoAndFile() { AccountInfoModel = accountInfoModel, DowanlFileName = tempPath });
-                                    avatar = true;
+                                    m_avatarDownloading = true;
                                 }
                             }
                             catch
@@ -664,7 +663,7 @@ namespace Solredex.CC.CarteManageUserControl
                     }
 
                     //名片下载
-                    if (cartear == false)
+                    if (m_cardDownloading == false)
                     {
                         if (newaccountInfoModel.CardPath != "" && newaccountInfoModel.CardPath != null)
                         {
@@ -683,7 +682,7 @@ namespace Solredex.CC.CarteManageUserControl
                                     WebClient CardWC = new WebClient();
                                     CardWC.DownloadFileCompleted += new AsyncCompletedEventHandler(CardWC_DownloadFileCompleted);
                                     CardWC.DownloadFileAsync(pDownUriBuilder.Uri, tempPath, new AccountInfoAndFile() { AccountInfoModel = accountInfoModel, DowanlFileName = tempPath });
-                                    cartear = true;
+                                    m_cardDownloading = true;
                                 }
                             }
                             catch
@@ -693,7 +692,7 @@ namespace Solredex.CC.CarteManageUserControl
                     }
 
                     //Logo下载
-                    if (logar == false)
+                    if (m_logoDownloading == false)
                     {
                         if (newaccountInfoModel.LogoPath != "" && newaccountInfoModel.LogoPath != null)
                         {
@@ -712,7 +711,7 @@ namespace Solredex.CC.CarteManageUserControl
                                     WebClient LogoWC = new WebClient();
                                     LogoWC.DownloadFileCompleted += new AsyncCompletedEventHandler(LogoWC_DownloadFileCompleted);
                                     LogoWC.DownloadFileAsync(pDownUriBuilder.Uri, tempPath, new AccountInfoAndFile() { AccountInfoModel = accountInfoModel, DowanlFileName = tempPath });
-                                    logar = true;
+                                    m_logoDownloading = true;
                                 }
                             }
                             catch
@@ -734,7 +733,7 @@ namespace Solredex.CC.CarteManageUserControl
         //头像下载完成
         void AvatorWC_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
         {
-            avatar = false;
+            m_avatarDownloading = false;
             this.Dispatcher.BeginInvoke(new Action(() =>
             {
                 try
@@ -774,7 +773,7 @@ namespace Solredex.CC.CarteManageUserControl
                 catch (Exception) { }
 
             }));
-            cartear = true;
+            m_cardDownloading = true;
         }
 
         //Logo下载完成
@@ -797,7 +796,7 @@ namespace Solredex.CC.CarteManageUserControl
                 catch (Exception) { }
 
             }));
-            logar = true;
+            m_logoDownloading = true;
         }
     }
 }
