@@ -440,7 +440,7 @@ namespace Solredex.CC.CarteManageUserControl
                             string tempPath = System.IO.Path.GetTempPath() + "Card" + m_DataContextModel.UserIdentity + hzm;
                             WebClient CardWC = new WebClient();
                             CardWC.DownloadFileCompleted += new AsyncCompletedEventHandler(CardWC_DownloadFileCompleted);
-                            CardWC.DownloadFileAsync(pDownUriBuilder.Uri, tempPath, new AccountInfoAndFile() { AccountInfoModel = m_DataContextModel, DowanlFileName = tempPath });
+                            CardWC.DownloadFileAsync(pDownUriBuilder.Uri, tempPath, new AccountInfoAndFile() { AccountInfoModel = m_DataContextModel, DownloadFileName = tempPath });
 
                     }
                     }
@@ -652,7 +652,7 @@ namespace Solredex.CC.CarteManageUserControl
                                     string tempPath = System.IO.Path.GetTempPath() + "Avator" + accountInfoModel.UserIdentity + hzm;
                                     WebClient AvatorWC = new WebClient();
                                     AvatorWC.DownloadFileCompleted += new AsyncCompletedEventHandler(AvatorWC_DownloadFileCompleted);
-                                    AvatorWC.DownloadFileAsync(pDownUriBuilder.Uri, tempPath, new AccountInfoAndFile() { AccountInfoModel = accountInfoModel, DowanlFileName = tempPath });
+                                    AvatorWC.DownloadFileAsync(pDownUriBuilder.Uri, tempPath, new AccountInfoAndFile() { AccountInfoModel = accountInfoModel, DownloadFileName = tempPath });
                                     m_avatarDownloading = true;
                                 }
                             }
@@ -681,7 +681,7 @@ namespace Solredex.CC.CarteManageUserControl
                                     string tempPath = System.IO.Path.GetTempPath() + "Card" + accountInfoModel.UserIdentity + hzm;
                                     WebClient CardWC = new WebClient();
                                     CardWC.DownloadFileCompleted += new AsyncCompletedEventHandler(CardWC_DownloadFileCompleted);
-                                    CardWC.DownloadFileAsync(pDownUriBuilder.Uri, tempPath, new AccountInfoAndFile() { AccountInfoModel = accountInfoModel, DowanlFileName = tempPath });
+                                    CardWC.DownloadFileAsync(pDownUriBuilder.Uri, tempPath, new AccountInfoAndFile() { AccountInfoModel = accountInfoModel, DownloadFileName = tempPath });
                                     m_cardDownloading = true;
                                 }
                             }
@@ -710,7 +710,7 @@ namespace Solredex.CC.CarteManageUserControl
                                     string tempPath = System.IO.Path.GetTempPath() + "Logo" + accountInfoModel.UserIdentity + hzm;
                                     WebClient LogoWC = new WebClient();
                                     LogoWC.DownloadFileCompleted += new AsyncCompletedEventHandler(LogoWC_DownloadFileCompleted);
-                                    LogoWC.DownloadFileAsync(pDownUriBuilder.Uri, tempPath, new AccountInfoAndFile() { AccountInfoModel = accountInfoModel, DowanlFileName = tempPath });
+                                    LogoWC.DownloadFileAsync(pDownUriBuilder.Uri, tempPath, new AccountInfoAndFile() { AccountInfoModel = accountInfoModel, DownloadFileName = tempPath });
                                     m_logoDownloading = true;
                                 }
                             }
@@ -741,7 +741,7 @@ namespace Solredex.CC.CarteManageUserControl
                     AccountInfoAndFile model = e.UserState as AccountInfoAndFile;
                     if (model != null)
                     {
-                        byte[] file = ImageConvert.BindImageByte(model.DowanlFileName);
+                        byte[] file = ImageConvert.BindImageByte(model.DownloadFileName);
                         if (file.Length > 0)
                         {
                             model.AccountInfoModel.AvatorImage = file;
@@ -763,7 +763,7 @@ namespace Solredex.CC.CarteManageUserControl
                     AccountInfoAndFile model = e.UserState as AccountInfoAndFile;
                     if (model != null)
                     {
-                        byte[] file = ImageConvert.BindImageByte(model.DowanlFileName);
+                        byte[] file = ImageConvert.BindImageByte(model.DownloadFileName);
                         if (file.Length > 0)
                         {
                             model.AccountInfoModel.CardImage = file;
@@ -786,7 +786,7 @@ namespace Solredex.CC.CarteManageUserControl
                     AccountInfoAndFile model = e.UserState as AccountInfoAndFile;
                     if (model != null)
                     {
-                        byte[] file = ImageConvert.BindImageByte(model.DowanlFileName);
+                        byte[] file = ImageConvert.BindImageByte(model.DownloadFileName);
                         if (file.Length > 0)
                         {
                             model.AccountInfoModel.LogoImage = file;

@@ -6,6 +6,6 @@ namespace Solredex.CC.MainModel
     public class AccountInfoAndFile
     {
         public AccountInfoModel AccountInfoModel { get; set; }
-        public string DowanlFileName { get; set; }
+        public string DownloadFileName { get; set; }
     }
 }
